@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data.Entity;
+
+namespace Diploma.Model
+{
+    /// <summary>
+    /// Keeps one context for its whole lifetime; entities returned here stay tracked by it, and the
+    /// Update methods rely on that.
+    /// </summary>
+    public class DataService : IDataService
+    {
+        DiplomContext context;
+        public DataService()
+        {
+            // The context constructor registers its own initializer after this, and the last
+            // registration for a context type is the one used.
+            Database.SetInitializer(
+  new MigrateDatabaseToLatestVersion<DiplomContext,Diploma.Migrations.Configuration>());
+
+            context = new DiplomContext();
+        }
+
+        public ObservableCollection<Diplom> GetDiploms()
+        {
+            ObservableCollection<Diplom> ldip = new ObservableCollection<Diplom>();
+            // Each call queries the database and returns a new collection.
+            foreach (Diplom dpl in context.Diploms)
+            {
+                ldip.Add(dpl);
+            }
+            return ldip;
+         }
+
+
+        public int CreateDiplom(Diplom dpl)
+        {
+            context.Diploms.Add(dpl);
+            context.SaveChanges();
+        
+            return dpl.Id;
+        }
+
+        /// <summary>
+        /// SaveChanges writes every pending change in the context, not only dpl, so dpl must come
+        /// from this context. Returns 0 when saving throws.
+        /// </summary>
+        public int UpdateDiplom(Diplom dpl)
+        {
+            try
+            {
+               
+                context.SaveChanges();
+                return dpl.Id;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+            
+        }
+
+        /// <summary>
+        /// Always returns 0.
+        /// </summary>
+        public int DeleteDiplom(Diplom dpl)
+        {
+           
+            
+            context.Diploms.Remove(dpl);
+            context.SaveChanges();
+            return 0; 
+        }
+
+
+        public ObservableCollection<GradeName> GetGradeNames()
+        {
+            ObservableCollection<GradeName> lspls = new ObservableCollection<GradeName>();
+            foreach (GradeName gspl in context.GradeNames)
+            {
+                lspls.Add(gspl);
+            }
+            return lspls;
+        }
+
+
+        /// <summary>
+        /// Returns the new Id, or 0 when saving throws.
+        /// </summary>
+        public int CreateGradeName(GradeName spl)
+        {
+            
+            try
+            {
+                context.GradeNames.Add(spl);
+                context.SaveChanges();
+       
+                return spl.Id;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Saves whatever the context is tracking and returns spl.Id.
+        /// </summary>
+        public int UpdateGradeName(GradeName spl)
+        {
+
+            context.SaveChanges();
+
+            return spl.Id;
+        }
+
+        public int DeleteGradeName(GradeName spl)
+        {
+            context.GradeNames.Remove(spl);
+            context.SaveChanges();
+            return 0;
+        }
+
+
+        public ObservableCollection<CourseName> GetCourseNames()
+        {
+            ObservableCollection<CourseName> lcrss = new ObservableCollection<CourseName>();
+            foreach (CourseName crs in context.CourseNames)
+            {
+                lcrss.Add(crs);
+            }
+            return lcrss;
+        }
+
+
+        public int CreateCourseName(CourseName spl)
+        {
+
+            context.CourseNames.Add(spl);
+            context.SaveChanges();
+
+            return spl.Id;
+         
+        }
+
+        public int UpdateCourseName(CourseName spl)
+        {
+
+            context.SaveChanges();
+
+            return spl.Id;
+        }
+
+        public int DeleteCourseName(CourseName spl)
+        {
+            context.CourseNames.Remove(spl);
+            context.SaveChanges();
+            return 0;
+        }
+    }
+}
