@@ -170,7 +170,7 @@ namespace Diploma.ViewModel
 
             // RECT order is lower-left x, lower-left y, upper-right x, upper-right y, matching the
             // Rectangle constructor.
-            PdfArray array = pdfWriter.AcroFields.GetFieldItem(fld).GetWidget(0).GetAsArray(PdfName.RECT);
+            PdfArray array = pdfWriter.AcroFields.GetFieldItem(fld).GetWidget(0).GetAsArray(PdfName.Rect);
             var rectangleAll =
                     new Rectangle(array.GetAsNumber(0).FloatValue,
                               array.GetAsNumber(1).FloatValue,
@@ -333,27 +333,27 @@ namespace Diploma.ViewModel
                     if (ifnt == 0)
                     {
                         bfont = fnts;
-                        fnsize = _settings.FntTitleSize;
+                        fnsize = (float)_settings.FntTitleSize;
                     };
                     if (ifnt == 1)
                     {
                         bfont = fntd;
-                        fnsize = _settings.FntDataSize;
+                        fnsize = (float)_settings.FntDataSize;
                     }
                     if (ifnt == 2)
                     {
                         bfont = fnt;
-                        fnsize = _settings.FntTextSize;
+                        fnsize = (float)_settings.FntTextSize;
                     };
                     if (ifnt == 3)
                     {
                         bfont = fntf;
-                        fnsize = _settings.FntFIOSize;
+                        fnsize = (float)_settings.FntFIOSize;
                     };
                     pdfFormFields.SetFieldProperty(fldName, "textfont", bfont.BaseFont, null);
                     pdfFormFields.SetFieldProperty(fldName, "textsize", fnsize, null);
 
-                    PdfArray array = pdfFormFields.GetFieldItem(fldName).GetWidget(0).GetAsArray(PdfName.RECT);
+                    PdfArray array = pdfFormFields.GetFieldItem(fldName).GetWidget(0).GetAsArray(PdfName.Rect);
                     // A RECT array holds left, bottom, right and top in points, with y growing
                     // upward. Subtracting the Top offset moves a box down and subtracting the Left
                     // offset moves it left, keeping its size. [100, 700, 300, 720] with Top 5 and
@@ -363,26 +363,26 @@ namespace Diploma.ViewModel
                     {
                         case 'D':
                             {
-                                array.Set(1, new PdfNumber(array.GetAsNumber(1).FloatValue - _settings.DTop));
-                                array.Set(0, new PdfNumber(array.GetAsNumber(0).FloatValue - _settings.DLeft));
-                                array.Set(3, new PdfNumber(array.GetAsNumber(3).FloatValue - _settings.DTop));
-                                array.Set(2, new PdfNumber(array.GetAsNumber(2).FloatValue - _settings.DLeft));
+                                array[1] = new PdfNumber(array.GetAsNumber(1).FloatValue - _settings.DTop);
+                                array[0] = new PdfNumber(array.GetAsNumber(0).FloatValue - _settings.DLeft);
+                                array[3] = new PdfNumber(array.GetAsNumber(3).FloatValue - _settings.DTop);
+                                array[2] = new PdfNumber(array.GetAsNumber(2).FloatValue - _settings.DLeft);
                             };
                             break;
                         case 'F':
                             {
-                                array.Set(1, new PdfNumber(array.GetAsNumber(1).FloatValue - _settings.FTop));
-                                array.Set(0, new PdfNumber(array.GetAsNumber(0).FloatValue - _settings.FLeft));
-                                array.Set(3, new PdfNumber(array.GetAsNumber(3).FloatValue - _settings.FTop));
-                                array.Set(2, new PdfNumber(array.GetAsNumber(2).FloatValue - _settings.FLeft));
+                                array[1] = new PdfNumber(array.GetAsNumber(1).FloatValue - _settings.FTop);
+                                array[0] = new PdfNumber(array.GetAsNumber(0).FloatValue - _settings.FLeft);
+                                array[3] = new PdfNumber(array.GetAsNumber(3).FloatValue - _settings.FTop);
+                                array[2] = new PdfNumber(array.GetAsNumber(2).FloatValue - _settings.FLeft);
                             }
                             break;
                         case 'B':
                             {
-                                array.Set(1, new PdfNumber(array.GetAsNumber(1).FloatValue - _settings.BTop));
-                                array.Set(0, new PdfNumber(array.GetAsNumber(0).FloatValue - _settings.BLeft));
-                                array.Set(3, new PdfNumber(array.GetAsNumber(3).FloatValue - _settings.BTop));
-                                array.Set(2, new PdfNumber(array.GetAsNumber(2).FloatValue - _settings.BLeft));
+                                array[1] = new PdfNumber(array.GetAsNumber(1).FloatValue - _settings.BTop);
+                                array[0] = new PdfNumber(array.GetAsNumber(0).FloatValue - _settings.BLeft);
+                                array[3] = new PdfNumber(array.GetAsNumber(3).FloatValue - _settings.BTop);
+                                array[2] = new PdfNumber(array.GetAsNumber(2).FloatValue - _settings.BLeft);
                             }
                             break;
                         default: break;

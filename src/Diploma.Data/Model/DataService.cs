@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
+using System.Linq;
 
 namespace Diploma.Model
 {
@@ -50,7 +51,9 @@ namespace Diploma.Model
         {
             try
             {
-               
+                // Grades and courses taken out of a diplom's lists can't stand alone: they go too.
+                context.Grades.RemoveRange(context.Grades.Local.Where(g => g.Diplom == null).ToList());
+                context.Courses.RemoveRange(context.Courses.Local.Where(c => c.Diplom == null).ToList());
                 context.SaveChanges();
                 return dpl.Id;
             }
@@ -66,8 +69,9 @@ namespace Diploma.Model
         /// </summary>
         public int DeleteDiplom(Diplom dpl)
         {
-           
-            
+            // Diplom_Id is NOT NULL, so the diplom's grades and courses are deleted with it.
+            context.Grades.RemoveRange(dpl.Grades.ToList());
+            context.Courses.RemoveRange(dpl.Courses.ToList());
             context.Diploms.Remove(dpl);
             context.SaveChanges();
             return 0; 

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Diploma
+{
+    public partial class App : Application
+    {
+    }
+}
