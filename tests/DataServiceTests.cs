@@ -56,11 +56,15 @@ namespace Diploma.Tests
         }
 
         [Fact]
-        public void UpdateDiplomWithEmptyRequiredFieldReturnsZero()
+        public void DiplomWithEmptyRequiredFieldIsRefusedAndLaterSavesGoOn()
         {
             var service = new DataService();
             var dpl = NewDiplom();
-            service.CreateDiplom(dpl);
+            dpl.D1 = null;
+            Assert.ThrowsAny<Exception>(() => service.CreateDiplom(dpl));
+            Assert.True(service.CreateDiplom(NewDiplom()) > 0);
+            dpl.D1 = "Петров Пётр Петрович";
+            Assert.Equal(2, CountRows("Grades", service.CreateDiplom(dpl)));
             dpl.D1 = null;
             Assert.Equal(0, service.UpdateDiplom(dpl));
         }
@@ -94,10 +98,20 @@ namespace Diploma.Tests
         }
 
         [Fact]
-        public void EmptyDictionaryNamesAreRefused()
+        public void EmptyDictionaryNamesAreRefusedAndLaterSavesGoOn()
         {
-            Assert.Equal(0, new DataService().CreateGradeName(new GradeName { Name = "" }));
-            Assert.ThrowsAny<Exception>(() => new DataService().CreateCourseName(new CourseName { Name = "" }));
+            var service = new DataService();
+            var gradeName = new GradeName { Name = "Химия" };
+            var courseName = new CourseName { Name = "Практика" };
+            service.CreateGradeName(gradeName);
+            service.CreateCourseName(courseName);
+            gradeName.Name = courseName.Name = "";
+            Assert.Equal(0, service.CreateGradeName(new GradeName { Name = "" }));
+            Assert.ThrowsAny<Exception>(() => service.CreateCourseName(new CourseName { Name = "" }));
+            Assert.ThrowsAny<Exception>(() => service.UpdateGradeName(gradeName));
+            Assert.ThrowsAny<Exception>(() => service.UpdateCourseName(courseName));
+            Assert.True(service.CreateGradeName(new GradeName { Name = "Физика" }) > 0);
+            Assert.Equal("Химия", gradeName.Name);
         }
     }
 }

@@ -11,6 +11,7 @@ namespace Diploma.Model
         public SettingsModel()
         {
             LoadSettings();
+            Modified = false;
         }
 
         string _Caption;

@@ -38,7 +38,22 @@ namespace Diploma.Model
         public int CreateDiplom(Diplom dpl)
         {
             context.Diploms.Add(dpl);
-            context.SaveChanges();
+            try
+            {
+                context.SaveChanges();
+            }
+            catch (Exception)
+            {
+                // A refused diplom and its grades and courses leave the context, or every later save
+                // fails too; detaching empties its lists, so they are filled again for another try.
+                var grades = dpl.Grades.ToList();
+                var courses = dpl.Courses.ToList();
+                foreach (var entry in context.ChangeTracker.Entries().Where(e => e.State == EntityState.Added).ToList())
+                    entry.State = EntityState.Detached;
+                grades.ForEach(dpl.Grades.Add);
+                courses.ForEach(dpl.Courses.Add);
+                throw;
+            }
         
             return dpl.Id;
         }
@@ -104,6 +119,8 @@ namespace Diploma.Model
             }
             catch (Exception)
             {
+                // A refused name leaves the context, or every later save fails too.
+                context.Entry(spl).State = EntityState.Detached;
                 return 0;
             }
         }
@@ -113,8 +130,16 @@ namespace Diploma.Model
         /// </summary>
         public int UpdateGradeName(GradeName spl)
         {
-
-            context.SaveChanges();
+            try
+            {
+                context.SaveChanges();
+            }
+            catch (Exception)
+            {
+                // A refused name goes back to its stored value, or every later save fails too.
+                context.Entry(spl).Reload();
+                throw;
+            }
 
             return spl.Id;
         }
@@ -142,7 +167,16 @@ namespace Diploma.Model
         {
 
             context.CourseNames.Add(spl);
-            context.SaveChanges();
+            try
+            {
+                context.SaveChanges();
+            }
+            catch (Exception)
+            {
+                // A refused name leaves the context, or every later save fails too.
+                context.Entry(spl).State = EntityState.Detached;
+                throw;
+            }
 
             return spl.Id;
          
@@ -150,8 +184,16 @@ namespace Diploma.Model
 
         public int UpdateCourseName(CourseName spl)
         {
-
-            context.SaveChanges();
+            try
+            {
+                context.SaveChanges();
+            }
+            catch (Exception)
+            {
+                // A refused name goes back to its stored value, or every later save fails too.
+                context.Entry(spl).Reload();
+                throw;
+            }
 
             return spl.Id;
         }
