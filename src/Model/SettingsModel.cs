@@ -10,8 +10,7 @@ namespace Diploma.Model
     {
         public SettingsModel()
         {
-            LoadSettings();
-            Modified = false;
+            Reload();
         }
 
         string _Caption;
