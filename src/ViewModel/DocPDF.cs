@@ -412,7 +412,7 @@ namespace Diploma.ViewModel
                 {
                     strday = _dip.D3.Day.ToString();
                 }
-                strmonth = months[_dip.D3.Month - 1].ToString();
+                strmonth = months[_dip.D3.Month - 1];
                 stryear = _dip.D3.Year.ToString();
                 pdfFormFields.SetField("D3", strday + " " + strmonth + " " + stryear + " года");
                 string s1 = TokenizeFio(_dip.D4);
@@ -427,7 +427,7 @@ namespace Diploma.ViewModel
                     strday = _dip.D6.Day.ToString();
                 }
 
-                strmonth = months[_dip.D6.Month - 1].ToString();
+                strmonth = months[_dip.D6.Month - 1];
                 stryear = _dip.D6.Year.ToString();
                 pdfFormFields.SetField("D6", strday + " " + strmonth + " " + stryear + " года");
                 pdfFormFields.SetField("D7", _dip.D7);
@@ -463,7 +463,7 @@ namespace Diploma.ViewModel
                     {
                         string cnms = FindCourseDict(r.NameId);
                         string cmrk = "";
-                        int bmrk = (int)r.MarkId;
+                        int bmrk = r.MarkId;
                         MarkType m1 = (MarkType)bmrk;
                         if (bmrk != 0)
                         {
@@ -521,7 +521,7 @@ namespace Diploma.ViewModel
                     {
                         strday = _dip.F8.Day.ToString();
                     }
-                    string strmonth1 = months[_dip.F8.Month - 1].ToString();
+                    string strmonth1 = months[_dip.F8.Month - 1];
                     string stryear1 = _dip.F8.Year.ToString();
                     pdfFormFields.SetField("F8", strday + " " + strmonth1 + " " + stryear1 + " года");
 
@@ -556,7 +556,7 @@ namespace Diploma.ViewModel
                         strday = _dip.D3.Day.ToString();
                     }
 
-                    string strmonth2 = months[_dip.D3.Month - 1].ToString();
+                    string strmonth2 = months[_dip.D3.Month - 1];
                     string stryear2 = _dip.D3.Year.ToString();
 
                     pdfFormFields.SetField("F14", strday + " " + strmonth2 + " " + stryear2 + " года");
@@ -598,7 +598,7 @@ namespace Diploma.ViewModel
                         string gnms = FindGradeDict(r.NameId);
                         string gnbh = r.NbHours;
                         string gmrk = "";
-                        int bmrk = (int)r.MarkId;
+                        int bmrk = r.MarkId;
                         MarkType m1 = (MarkType)bmrk;
                         if (bmrk != 0)
                         {
