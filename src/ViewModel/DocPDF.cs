@@ -326,7 +326,6 @@ namespace Diploma.ViewModel
             // runs before any value is set.
             if (pdfFormFields != null && pdfFormFields.Fields != null && pdfFormFields.Fields.Count > 0)
             {
-                int cnt = 0;
                 foreach (string fldName in pdfFormFields.Fields.Keys)
                 {
                     int ifnt = DefineFontField(fldName);
@@ -387,7 +386,6 @@ namespace Diploma.ViewModel
                             break;
                         default: break;
                     }
-                    cnt++;
                 }
             }
 
@@ -415,8 +413,7 @@ namespace Diploma.ViewModel
                 strmonth = months[_dip.D3.Month - 1];
                 stryear = _dip.D3.Year.ToString();
                 pdfFormFields.SetField("D3", strday + " " + strmonth + " " + stryear + " года");
-                string s1 = TokenizeFio(_dip.D4);
-                pdfFormFields.SetField("D4", s1);
+                pdfFormFields.SetField("D4", TokenizeFio(_dip.D4));
                 pdfFormFields.SetField("D5", _dip.D5);
                 if (_dip.D6.Day <= 9)
                 {
@@ -528,8 +525,7 @@ namespace Diploma.ViewModel
                     pdfFormFields.SetField("F9", _dip.F9);
                     pdfFormFields.SetField("F11", _dip.F11);
                     // The leading spaces push the value to the right within F13.
-                    string s1 = "                        " + _dip.D1;
-                    pdfFormFields.SetField("F13", s1);
+                    pdfFormFields.SetField("F13", "                        " + _dip.D1);
                     string s2 = _dip.D5;
                     string s3 = "";
                     if (s2 != null)
