@@ -73,7 +73,7 @@ namespace Diploma.ViewModel
         }
 
         /// <summary>
-        /// Combined styles such as Bold | Italic match no case and return -1.
+        /// Combined styles such as Bold | Italic match no case and return UNDEFINED (-1).
         /// </summary>
         private static int ConvertFontStyle(System.Drawing.FontStyle fontStyle)
         {
@@ -84,7 +84,7 @@ namespace Diploma.ViewModel
                 case System.Drawing.FontStyle.Italic: return iTextSharp.text.Font.ITALIC;
                 case System.Drawing.FontStyle.Underline: return iTextSharp.text.Font.UNDERLINE;
                 case System.Drawing.FontStyle.Strikeout: return iTextSharp.text.Font.STRIKETHRU;
-                default: return -1;
+                default: return iTextSharp.text.Font.UNDEFINED;
             }
         }
 
